@@ -72,7 +72,7 @@ namespace CasinoDice
     }
     #endregion
 
-    public static RollState CurrentRollState = RollState.ReadyForRoll;
+    public static RollState CurrentRollState = RollState.Roll0;
 
     public static PlayerManager PlayerManager = new PlayerManager();
 
@@ -181,6 +181,7 @@ namespace CasinoDice
         m_ScoreBoardList[i].ChanceTaken = saveState.PlayerScores[i].ChanceTaken;
         m_ScoreBoardList[i].Dice = saveState.PlayerScores[i].Dice;
         m_ScoreBoardList[i].DiceTaken = saveState.PlayerScores[i].DiceTaken;
+        m_ScoreBoardList[i].DiceBonus = saveState.PlayerScores[i].DiceBonus;
       }
     }
   }

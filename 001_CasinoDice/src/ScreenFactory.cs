@@ -15,12 +15,12 @@ namespace CasinoDice
         {
             if (screenType == typeof(ClassicGameplayScreen))
             {
-                GameplayScreen newGameplayScreen = new ClassicGameplayScreen(true);
+                GameScreen newGameplayScreen = new ClassicGameplayScreen(true);
                 return newGameplayScreen;
             }
             if (screenType == typeof(CasinoGameplayScreen))
             {
-                GameplayScreen newGameplayScreen = new ClassicGameplayScreen(true);
+                GameScreen newGameplayScreen = new CasinoGameplayScreen(true);
                 return newGameplayScreen;
             }
             // Any other screen type needs a public parameterless constructor; otherwise the 'as'

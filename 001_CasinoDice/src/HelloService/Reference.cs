@@ -1,7 +1,7 @@
 namespace CasinoDice.HelloService {
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="SayHello", WrapperNamespace="http://tempuri.org/", IsWrapped=true, ProtectionLevel=System.Net.Security.ProtectionLevel.None)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="SayHello", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
     public class SayHelloRequest {
         
         public SayHelloRequest() {
@@ -9,7 +9,7 @@ namespace CasinoDice.HelloService {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.MessageContractAttribute(WrapperName="SayHelloResponse", WrapperNamespace="http://tempuri.org/", IsWrapped=true, ProtectionLevel=System.Net.Security.ProtectionLevel.None)]
+    [System.ServiceModel.MessageContractAttribute(WrapperName="SayHelloResponse", WrapperNamespace="http://tempuri.org/", IsWrapped=true)]
     public class SayHelloResponse {
         
         [System.ServiceModel.MessageBodyMemberAttribute(Name="SayHelloResponse", Namespace="http://tempuri.org/", Order=0)]

@@ -448,7 +448,7 @@ namespace CasinoDice.Objects
         {
             if (colorChanger == null)
             {
-                if (GameState.GameMode == Enumerations.GameModes.Wild) DrawScoreBoard(spriteBatch, Color.Yellow);
+                if (GameState.GameMode == GameMode.CasinoGame) DrawScoreBoard(spriteBatch, Color.Yellow);
                 else DrawScoreBoard(spriteBatch, Color.White);
             }
             else DrawScoreBoard(spriteBatch, colorChanger.CurrentColor);
@@ -477,7 +477,7 @@ namespace CasinoDice.Objects
             if (!m_SixTaken) spriteBatch.Draw(m_SixTexture, m_SixPosition, colorForTextures);
             spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameFont"), "6", new Vector2(400, 208), Color.Gold);
 
-            if (GameState.GameMode == Enumerations.GameModes.Wild)
+            if (GameState.GameMode == GameMode.CasinoGame)
             {
                 if (!m_ThreeOfAKindTaken) spriteBatch.Draw(m_ThreeOfAKindTexture, m_ThreeOfAKindPosition, colorForTextures);
                 spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameFont"), "3X", new Vector2(60, 350), Color.Gold);
@@ -547,7 +547,7 @@ namespace CasinoDice.Objects
         {
             get
             {
-                if (GameState.GameMode == Enumerations.GameModes.Wild)
+                if (GameState.GameMode == GameMode.CasinoGame)
                 {
                     return
                         m_One +
