@@ -559,6 +559,7 @@ namespace CasinoDice.Screens
         {
             GameState.CurrentRollState = RollState.Roll0;
             GameState.CurrentPlayer = 0;
+            GameState.MovingToNextPlayer = false;
         }
 
         /// <summary>
@@ -646,12 +647,12 @@ namespace CasinoDice.Screens
         }
 
         /// <summary>
-        /// At Roll2 the red and blue chips go, and at Roll3 all three. A chip whose X is already
-        /// negative has left or is leaving, so it is not started again.
+        /// At Roll1 the red chip goes, at Roll2 the red and blue, and at Roll3 all three. A chip
+        /// whose X is already negative has left or is leaving, so it is not started again.
         /// </summary>
         private void RollAway()
         {
-            if (GameState.CurrentRollState == RollState.Roll0)
+            if (GameState.CurrentRollState == RollState.Roll1)
                 m_RedChipRolling = true;
 
             if (GameState.CurrentRollState == RollState.Roll2)
@@ -685,13 +686,13 @@ namespace CasinoDice.Screens
         #region Public methods
 
         /// <summary>
-        /// Dice take input before the buttons, and the pause check comes after all buttons have had
-        /// the input.
+        /// Dice take input from the first roll on, before the buttons, and the pause check comes
+        /// after all buttons have had the input.
         /// </summary>
         public override void HandleInput(GameTime gameTime, InputState input)
         {
 
-            if (GameState.CurrentRollState >= RollState.Roll0)
+            if (GameState.CurrentRollState >= RollState.Roll1)
             {
                 foreach (Dice dice in GameState.DiceList)
                 {

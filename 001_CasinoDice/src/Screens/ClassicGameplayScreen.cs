@@ -686,6 +686,7 @@ namespace CasinoDice.Screens
         {
             GameState.CurrentRollState = RollState.Roll0;
             GameState.CurrentPlayer = 0;
+            GameState.MovingToNextPlayer = false;
         }
 
         #endregion
