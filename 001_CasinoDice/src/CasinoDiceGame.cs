@@ -51,14 +51,7 @@ namespace CasinoDice
             // Player photos are decoded with this device.
             GameState.GraphicsDevice = GraphicsDevice;
 
-            GameState.GameSettings = LoadGameSettings();
-            if (GameState.GameSettings == null)
-            {
-                GameState.GameSettings = new GameSettings();
-                GameState.GameSettings.SoundOn = true;
-                GameState.GameSettings.DieColor = Color.BlueViolet;
-                GameState.GameSettings.DieHeldColor = Color.White;
-            }
+            LoadGameSetting();
 
             // The ad SDK's test ids, since the real ones are not known.
             AdHelper.InitializeAds(this, "test_client", "Image480_80", "0");
@@ -226,18 +219,28 @@ namespace CasinoDice
             Write(SettingsFileName, typeof(GameSettings), GameState.GameSettings);
         }
 
-        static GameSettings LoadGameSettings()
+        /// <summary>
+        /// Sets GameState.GameSettings to the saved settings, or else to sound on and the die
+        /// colours Dice falls back to.
+        /// </summary>
+        public static void LoadGameSetting()
         {
             using (IsolatedStorageFile isolatedStorage = IsolatedStorageFile.GetUserStoreForApplication())
             {
-                if (!isolatedStorage.FileExists(SettingsFileName))
-                    return null;
-                using (IsolatedStorageFileStream stream = isolatedStorage.OpenFile(SettingsFileName, FileMode.Open))
+                if (isolatedStorage.FileExists(SettingsFileName))
                 {
-                    XmlSerializer serializer = new XmlSerializer(typeof(GameSettings));
-                    return (GameSettings)serializer.Deserialize(stream);
+                    using (IsolatedStorageFileStream stream = isolatedStorage.OpenFile(SettingsFileName, FileMode.Open))
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(GameSettings));
+                        GameState.GameSettings = (GameSettings)serializer.Deserialize(stream);
+                        return;
+                    }
                 }
             }
+            GameState.GameSettings = new GameSettings();
+            GameState.GameSettings.SoundOn = true;
+            GameState.GameSettings.DieColor = Color.BlueViolet;
+            GameState.GameSettings.DieHeldColor = Color.White;
         }
         #endregion
 
