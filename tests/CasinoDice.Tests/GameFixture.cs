@@ -187,7 +187,7 @@ namespace CasinoDice.Tests
         protected void Roll()
         {
             Tap(250, 656);
-            Frames(32);
+            Frames(40);
         }
 
         protected static void SetDice(params int[] values)
