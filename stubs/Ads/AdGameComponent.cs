@@ -9,12 +9,6 @@ namespace Microsoft.Advertising
 {
     public class AdErrorEventArgs : EventArgs
     {
-        public Exception Error { get; private set; }
-
-        public AdErrorEventArgs(Exception error)
-        {
-            Error = error;
-        }
     }
 }
 
@@ -44,7 +38,7 @@ namespace Microsoft.Advertising.Mobile.Xna
         internal void ReportNoAd()
         {
             if (ErrorOccurred != null)
-                ErrorOccurred(this, new AdErrorEventArgs(new InvalidOperationException("No ad available.")));
+                ErrorOccurred(this, new AdErrorEventArgs());
         }
     }
 
