@@ -120,19 +120,7 @@ namespace CasinoDice
         /// </summary>
         public static void LoadSavedGame()
         {
-            using (IsolatedStorageFile isolatedStorage = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                if (!isolatedStorage.FileExists(SaveGameFileName))
-                {
-                    GameState.SaveState = null;
-                    return;
-                }
-                using (IsolatedStorageFileStream stream = isolatedStorage.OpenFile(SaveGameFileName, FileMode.Open))
-                {
-                    XmlSerializer serializer = new XmlSerializer(typeof(SaveState));
-                    GameState.SaveState = (SaveState)serializer.Deserialize(stream);
-                }
-            }
+            GameState.SaveState = (SaveState)Read(SaveGameFileName, typeof(SaveState));
         }
 
         /// <summary>
@@ -225,24 +213,33 @@ namespace CasinoDice
         /// </summary>
         public static void LoadGameSetting()
         {
-            using (IsolatedStorageFile isolatedStorage = IsolatedStorageFile.GetUserStoreForApplication())
+            GameState.GameSettings = (GameSettings)Read(SettingsFileName, typeof(GameSettings));
+            if (GameState.GameSettings == null)
             {
-                if (isolatedStorage.FileExists(SettingsFileName))
-                {
-                    using (IsolatedStorageFileStream stream = isolatedStorage.OpenFile(SettingsFileName, FileMode.Open))
-                    {
-                        XmlSerializer serializer = new XmlSerializer(typeof(GameSettings));
-                        GameState.GameSettings = (GameSettings)serializer.Deserialize(stream);
-                        return;
-                    }
-                }
+                GameState.GameSettings = new GameSettings();
+                GameState.GameSettings.SoundOn = true;
+                GameState.GameSettings.DieColor = Color.BlueViolet;
+                GameState.GameSettings.DieHeldColor = Color.White;
             }
-            GameState.GameSettings = new GameSettings();
-            GameState.GameSettings.SoundOn = true;
-            GameState.GameSettings.DieColor = Color.BlueViolet;
-            GameState.GameSettings.DieHeldColor = Color.White;
         }
         #endregion
+
+        /// <summary>
+        /// The object stored in the file, or null when there is no such file.
+        /// </summary>
+        static object Read(string fileName, Type type)
+        {
+            using (IsolatedStorageFile isolatedStorage = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                if (!isolatedStorage.FileExists(fileName))
+                    return null;
+                using (IsolatedStorageFileStream stream = isolatedStorage.OpenFile(fileName, FileMode.Open))
+                {
+                    XmlSerializer serializer = new XmlSerializer(type);
+                    return serializer.Deserialize(stream);
+                }
+            }
+        }
 
         static void Write(string fileName, Type type, object value)
         {
