@@ -96,7 +96,8 @@ namespace CasinoDice
 
         /// <summary>
         /// A game in progress is saved first, so the gameplay screen the next start rebuilds
-        /// resumes this very game; then the screens on the stack are recorded.
+        /// resumes this very game; then the screens on the stack are recorded. Closed anywhere
+        /// else, nothing is recorded: the other screens depend on what is in memory.
         /// </summary>
         protected override void OnExiting(object sender, ExitingEventArgs args)
         {
@@ -105,10 +106,10 @@ namespace CasinoDice
                 if (screen is ClassicGameplayScreen || screen is CasinoGameplayScreen)
                 {
                     SaveGame();
+                    screenManager.Deactivate();
                     break;
                 }
             }
-            screenManager.Deactivate();
 
             base.OnExiting(sender, args);
         }

@@ -416,31 +416,63 @@ namespace CasinoDice.Tests
         }
 
         [Fact]
-        public void RestoreAfterClosing_TheNextStartRebuildsTheGameInProgress()
+        public void RestoreAfterClosing_TheNextStartRebuildsOnlyAGameInProgress()
         {
             OnGame(() =>
             {
+                // The window closes, then the next start: nothing in memory, then what
+                // CasinoDiceGame does once loaded. True when screens were rebuilt.
+                Func<bool> closeAndStart = () =>
+                {
+                    Fixture.Game.Exit();
+                    Frames(1);
+                    foreach (GameStateManagement.GameScreen screen in Screens.GetScreens())
+                        screen.ExitScreen();
+                    GameState.PlayerManager = new PlayerManager();
+                    GameState.SaveState = null;
+                    CasinoDiceGame.LoadSavedGame();
+                    return Screens.Activate(false);
+                };
+
                 Reset();
                 PlayerProfile ann = SavedPlayer("Ann", Color.Red);
                 Play(false, ann);
                 Roll();
                 SetDice(5, 5, 4, 4, 1);
-                Fixture.Game.Exit();
-                Frames(1);
+                Back();
+                Assert.IsType<PauseScreen>(Top);
+                Assert.True(closeAndStart());
 
-                // The next start: nothing in memory, then what CasinoDiceGame does once loaded.
-                foreach (GameStateManagement.GameScreen screen in Screens.GetScreens())
-                    screen.ExitScreen();
-                GameState.PlayerManager = new PlayerManager();
-                GameState.SaveState = null;
-                CasinoDiceGame.LoadSavedGame();
-                Assert.True(Screens.Activate(false));
-
-                Assert.IsType<ClassicGameplayScreen>(Top);
+                Assert.Equal(new[] { typeof(ClassicGameplayScreen), typeof(PauseScreen) },
+                    Screens.GetScreens().Select(s => s.GetType()));
                 Assert.Equal(ann.ID, GameState.PlayerManager.GetPlayer(0).ID);
                 Assert.Equal(RollState.Roll1, GameState.CurrentRollState);
                 Assert.Equal(new[] { 5, 5, 4, 4, 1 }, GameState.DiceList.Select(d => d.CurrentValue));
                 Assert.False(Screens.Activate(false));
+
+                // Closed at the game-over screen: the menu comes next.
+                Tap(240, 223);
+                Assert.IsType<ClassicGameplayScreen>(Top);
+                ScoreBoard board = GameState.m_ScoreBoardList[0];
+                board.One = board.Two = board.Three = board.Four = board.Five = board.Six = 3;
+                board.ThreeOfAKind = board.FourOfAKind = board.FullHouse = board.Chance = 0;
+                board.SmallStraight = board.LargeStraight = 0;
+                Roll();
+                SetDice(2, 2, 2, 2, 2);
+                Tap(240, 542);
+                Frames(2);
+                Assert.IsType<GameOverScreen>(Top);
+                Assert.False(closeAndStart());
+
+                // Closed with "Delete Player?" open: the menu comes next.
+                Reset();
+                SavedPlayer("Bob", Color.Blue);
+                Tap(240, 333);
+                Tap(240, 433);
+                Tap(240, 373);
+                Hold(80, 264);
+                Assert.IsType<ConfirmDeletePopup>(Top);
+                Assert.False(closeAndStart());
             });
         }
 
