@@ -25,8 +25,8 @@ namespace ParticleEngine
         // Acceleration of the particle
         private Vector2 acceleration = Vector2.Zero;
 
-        // Color of the particle
-        private Color color = Color.White;
+        // Color of the particle, kept in floats so that a slow fade is not lost to byte rounding
+        private Vector4 color = Color.White.ToVector4();
 
         // Opacity of the particle
         private float opacity = 1f;
@@ -115,8 +115,8 @@ namespace ParticleEngine
         /// </summary>
         public Color Color
         {
-            get { return color; }
-            set { color = value; }
+            get { return new Color(color); }
+            set { color = value.ToVector4(); }
         }
 
         /// <summary>
@@ -209,8 +209,8 @@ namespace ParticleEngine
 
                 // Colour drifts by deltaColor per second. The fourth component is alpha, so fading
                 // comes from here. Building a Color from a Vector4 clamps each channel to 0..1, so
-                // overshooting a birth or death value saturates.
-                color = new Color(Vector4.Add(color.ToVector4(), Vector4.Multiply(deltaColor, time)));
+                // overshooting a birth or death value saturates when drawn.
+                color = Vector4.Add(color, Vector4.Multiply(deltaColor, time));
 
                 rotation += angularVelocity * time;
 
@@ -241,7 +241,7 @@ namespace ParticleEngine
             // The origin is the texture centre, so rotation and scaling happen around the middle.
             // Integer division drops the half pixel for odd sizes. The texture must be set before
             // drawing.
-            spriteBatch.Draw(texture, position, null, color, rotation, new Vector2(texture.Width / 2, texture.Height / 2), size, SpriteEffects.None, 0);
+            spriteBatch.Draw(texture, position, null, new Color(color), rotation, new Vector2(texture.Width / 2, texture.Height / 2), size, SpriteEffects.None, 0);
         }
     }
 }

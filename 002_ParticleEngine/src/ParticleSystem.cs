@@ -436,7 +436,7 @@ namespace ParticleEngine
         
         public virtual void Draw(GameTime gameTime, SpriteBatch spriteBatch, Matrix transform) {
         	// Same as the overload above, but applies a transform matrix to every particle.
-        	spriteBatch.Begin(SpriteSortMode.Deferred, blendMode, SamplerState.AnisotropicClamp, DepthStencilState.Default, RasterizerState.CullClockwise, null, transform);
+        	spriteBatch.Begin(SpriteSortMode.Deferred, blendMode, SamplerState.AnisotropicClamp, DepthStencilState.Default, RasterizerState.CullCounterClockwise, null, transform);
         	
         	foreach (Particle particle in particles) {
             	particle.Draw(gameTime, spriteBatch);

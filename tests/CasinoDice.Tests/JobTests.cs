@@ -510,9 +510,28 @@ namespace CasinoDice.Tests
                 Assert.Equal(new Vector2(100, 100), system.Particles.Last().Position);
                 Assert.Equal(0.6f, system.Particles[0].Size, 3);
 
+                // Drawn through a transform: moved 100 to the right.
                 GraphicsDevice device = Fixture.Game.GraphicsDevice;
+                Color[] pixels = new Color[480 * 800];
+                using (RenderTarget2D target = new RenderTarget2D(device, 480, 800))
                 using (SpriteBatch spriteBatch = new SpriteBatch(device))
-                    system.Draw(tenth, spriteBatch);
+                {
+                    device.SetRenderTarget(target);
+                    device.Clear(Color.Black);
+                    system.Draw(tenth, spriteBatch, Matrix.CreateTranslation(100, 0, 0));
+                    device.SetRenderTarget(null);
+                    target.GetData(pixels);
+                }
+                Assert.True(pixels[200 + 100 * 480].R > 0);
+
+                // A slow fade at 60 frames a second: opacity 1 to 0.5 over five seconds.
+                system.ParticleLongevity = 5f;
+                system.DeathOpacity = 0.5f;
+                system.Initialize();
+                GameTime sixtieth = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1.0 / 60));
+                for (int i = 0; i < 150; i++)
+                    system.Update(sixtieth);
+                Assert.InRange(system.Particles[0].Color.A, 185, 197);
             });
         }
 
