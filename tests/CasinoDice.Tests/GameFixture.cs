@@ -134,6 +134,16 @@ namespace CasinoDice.Tests
             Input(input);
         }
 
+        /// <summary>
+        /// The finger going down, the frame before a Tap.
+        /// </summary>
+        protected void Press(int x, int y)
+        {
+            InputState input = new InputState();
+            input.TouchState = new TouchCollection(new[] { new TouchLocation(1, TouchLocationState.Pressed, new Vector2(x, y)) });
+            Input(input);
+        }
+
         protected void Hold(int x, int y)
         {
             InputState input = new InputState();

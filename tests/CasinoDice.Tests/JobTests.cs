@@ -346,7 +346,11 @@ namespace CasinoDice.Tests
                 Tap(240, 573);
                 Assert.IsType<OptionsScreen>(Top);
 
+                // The colour is taken as the finger goes down, before it lifts.
+                Press(10 + 200, 100 + 20);
+                Assert.Equal(spectrum[200 + 20 * 320], GameState.GameSettings.DieColor);
                 Tap(10 + 200, 100 + 20);
+                Press(10 + 40, 300 + 100);
                 Tap(10 + 40, 300 + 100);
                 Tap(260, 580);
                 Assert.Equal(spectrum[200 + 20 * 320], GameState.GameSettings.DieColor);
@@ -356,6 +360,7 @@ namespace CasinoDice.Tests
                 Assert.IsType<MenuScreen>(Top);
 
                 Tap(240, 573);
+                Press(10 + 5, 100 + 5);
                 Tap(10 + 5, 100 + 5);
                 Back();
                 Assert.IsType<MenuScreen>(Top);
@@ -473,6 +478,14 @@ namespace CasinoDice.Tests
                 Hold(80, 264);
                 Assert.IsType<ConfirmDeletePopup>(Top);
                 Assert.False(closeAndStart());
+
+                // A casino game comes back as a casino game.
+                Reset();
+                Play(true, SavedPlayer("Cy", Color.Green));
+                Back();
+                Assert.True(closeAndStart());
+                Assert.Equal(new[] { typeof(CasinoGameplayScreen), typeof(PauseScreen) },
+                    Screens.GetScreens().Select(s => s.GetType()));
             });
         }
 

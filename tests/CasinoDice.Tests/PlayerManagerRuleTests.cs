@@ -45,7 +45,7 @@ namespace CasinoDice.Tests
                 ann.PlayerStats.TotalFHScore = 25;
                 ann.PlayerStats.GamesPlayed = 2;
                 manager.SavePlayer(ann);
-                SavedPlayer("Bob", Color.Blue);
+                PlayerProfile bob = SavedPlayer("Bob", Color.Blue);
                 CasinoDiceGame.SaveGameSetting();
                 Assert.Equal(2, manager.TotalPlayerCount);
 
@@ -63,6 +63,11 @@ namespace CasinoDice.Tests
                 Assert.Null(manager.GetPlayer(0));
                 Assert.Equal(1, manager.TotalPlayerCount);
                 Assert.Equal(new[] { "Bob" }, manager.LoadPlayers().Select(p => p.Name));
+
+                // Before the slots are built again.
+                manager.ClearPlayers();
+                manager.DeletePlayerFromDisk(bob.ID);
+                Assert.Equal(0, manager.TotalPlayerCount);
             });
         }
     }

@@ -44,9 +44,7 @@ namespace CasinoDice.Helpers
         /// <param name="isActive">True if the color will change at startup.  Otherwise false.</param>
         public void Reset(bool isActive)
         {
-            // This tests the current IsActive, not the isActive argument; the argument takes
-            // effect only after the color is chosen.
-            if (!IsActive || colors.Length <= 0)
+            if (!isActive || colors.Length <= 0)
             {
                 CurrentColor = Color.White;
             }

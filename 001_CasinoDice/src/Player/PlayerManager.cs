@@ -104,7 +104,7 @@ namespace CasinoDice.Player
 
         public void AddPlayer(PlayerProfile playerProfile)
         {
-            if (m_PlayerProfileList.Count <= 4)
+            if (m_PlayerProfileList.Count < 4)
             {
                 m_PlayerProfileList.Add(playerProfile);
 
@@ -373,7 +373,7 @@ namespace CasinoDice.Player
             //Find the player in the current slots
             //and remove it
             PlayerProfile playerToDelete = GetByPlayerID(playerID);
-            foreach (PlayerSlot sp in m_PlayerSlotList)
+            foreach (PlayerSlot sp in PlayerSlotList)
             {
                 if (sp.PlayerProfile != null && sp.PlayerProfile.ID == playerID)
                 {
@@ -391,6 +391,7 @@ namespace CasinoDice.Player
                 {
                     isolatedStorage.DeleteFile(playerID + ".png");
                     isolatedStorage.DeleteFile("Player" + playerID);
+                    isolatedStorage.DeleteFile("Stats" + playerID);
                 }
             }
             m_TotalPlayerCount = CountAllPlayers();

@@ -165,6 +165,7 @@ namespace CasinoDice.Screens
                 // The photo is decoded straight to 80x80 so it fills the slot's 80x80 hit
                 // rectangle.
                 m_NewlyAddedPlayer.Photo = Texture2D.FromStream(this.ScreenManager.GraphicsDevice, e.ChosenPhoto, 80, 80, true);
+                e.ChosenPhoto.Close();
 
                 // The name is asked for only after a photo is accepted. A cancelled capture
                 // creates no player.

@@ -794,8 +794,8 @@ namespace CasinoDice.Screens
         /// </summary>
         private void RollAway()
         {
-            // The cast compares against 0, which is Roll0. The roll click increments the state
-            // before calling this, so this branch is reached from the resume path in Activate.
+            // The cast compares against 0, which is Roll1 (Roll0 is -1): the roll click has just
+            // advanced the state to it, or a resume after the first roll brings the chip back.
             if ((int)GameState.CurrentRollState == 0)
             {
                 m_RedChipRolling = true;

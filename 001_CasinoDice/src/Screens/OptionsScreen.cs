@@ -140,7 +140,7 @@ namespace CasinoDice.Screens
 
             foreach (TouchLocation tl in input.TouchState)
             {
-                if (tl.State != TouchLocationStates)
+                if (tl.State != TouchLocationState.Pressed && tl.State != TouchLocationState.Moved)
                     continue;
 
                 var TouchRect = new Rectangle((int)tl.Position.X, (int)tl.Position.Y, 1, 1);
