@@ -28,6 +28,25 @@ namespace CasinoDice.Tests
                 return storage.FileExists(name);
         }
 
+        /// <summary>
+        /// The pixels that draw gives on a black 480x800 target.
+        /// </summary>
+        Color[] Render(Action<SpriteBatch> draw)
+        {
+            GraphicsDevice device = Fixture.Game.GraphicsDevice;
+            Color[] pixels = new Color[480 * 800];
+            using (RenderTarget2D target = new RenderTarget2D(device, 480, 800))
+            using (SpriteBatch spriteBatch = new SpriteBatch(device))
+            {
+                device.SetRenderTarget(target);
+                device.Clear(Color.Black);
+                draw(spriteBatch);
+                device.SetRenderTarget(null);
+                target.GetData(pixels);
+            }
+            return pixels;
+        }
+
         [Fact]
         public void Start_LoadsStepByStepShowsTheMenuAndExitQuits()
         {
@@ -524,17 +543,7 @@ namespace CasinoDice.Tests
                 Assert.Equal(0.6f, system.Particles[0].Size, 3);
 
                 // Drawn through a transform: moved 100 to the right.
-                GraphicsDevice device = Fixture.Game.GraphicsDevice;
-                Color[] pixels = new Color[480 * 800];
-                using (RenderTarget2D target = new RenderTarget2D(device, 480, 800))
-                using (SpriteBatch spriteBatch = new SpriteBatch(device))
-                {
-                    device.SetRenderTarget(target);
-                    device.Clear(Color.Black);
-                    system.Draw(tenth, spriteBatch, Matrix.CreateTranslation(100, 0, 0));
-                    device.SetRenderTarget(null);
-                    target.GetData(pixels);
-                }
+                Color[] pixels = Render(spriteBatch => system.Draw(tenth, spriteBatch, Matrix.CreateTranslation(100, 0, 0)));
                 Assert.True(pixels[200 + 100 * 480].R > 0);
 
                 // A slow fade at 60 frames a second: opacity 1 to 0.5 over five seconds.
@@ -562,16 +571,7 @@ namespace CasinoDice.Tests
                 for (int i = 0; i < 5; i++)
                     explosion.Update(tenth);
 
-                Color[] pixels = new Color[480 * 800];
-                using (RenderTarget2D target = new RenderTarget2D(device, 480, 800))
-                using (SpriteBatch spriteBatch = new SpriteBatch(device))
-                {
-                    device.SetRenderTarget(target);
-                    device.Clear(Color.Black);
-                    explosion.Draw(tenth, spriteBatch);
-                    device.SetRenderTarget(null);
-                    target.GetData(pixels);
-                }
+                Color[] pixels = Render(spriteBatch => explosion.Draw(tenth, spriteBatch));
                 int lit = pixels.Count(p => p.R > 0);
                 int litNear = Enumerable.Range(360, 80).Sum(y => Enumerable.Range(200, 80).Count(x => pixels[x + y * 480].R > 0));
                 Assert.True(lit > 0);
