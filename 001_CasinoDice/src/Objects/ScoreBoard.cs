@@ -13,7 +13,7 @@ namespace CasinoDice.Objects
 {
     /// <summary>
     /// Score card for one player. Each box keeps a score and a Taken flag, and both the drawing and
-    /// the totals read them according to GameState.GameMode (Wild or the other, classic layout).
+    /// the totals read them according to GameState.GameMode (casino or classic layout).
     /// </summary>
     public class ScoreBoard
     {
@@ -117,7 +117,7 @@ namespace CasinoDice.Objects
         /// <summary>
         /// Bonus of 35 when the six upper boxes sum to 63 or more, otherwise 0. For example, three
         /// of each face gives 3+6+9+12+15+18 = 63, which earns 35. Only TotalScore adds it in the
-        /// classic mode, never in Wild.
+        /// classic mode, never in the casino mode.
         /// </summary>
         public int UpperSectionBonus
         {
@@ -141,9 +141,9 @@ namespace CasinoDice.Objects
         }
 
         /// <summary>
-        /// Wild uses m_Straight, while the classic mode uses m_SmallStraight and m_LargeStraight
-        /// instead. TotalScore never adds m_Straight in the classic mode or the two split straights
-        /// in Wild.
+        /// The casino mode uses m_Straight, while the classic mode uses m_SmallStraight and
+        /// m_LargeStraight instead. TotalScore never adds m_Straight in the classic mode or the two
+        /// split straights in the casino mode.
         /// </summary>
         int m_ThreeOfAKind;
         int m_FourOfAKind;
@@ -387,9 +387,9 @@ namespace CasinoDice.Objects
         public Vector2 m_DiceBonusPositionClassic;
 
         /// <summary>
-        /// Every open box shares one "ActiveScoreBubble" texture, except Dice in Wild mode, which
-        /// uses "ActiveDiceBubble". Positions are screen pixels, and the Classic variants apply
-        /// only outside Wild mode.
+        /// Every open box shares one "ActiveScoreBubble" texture, except Dice in the casino mode,
+        /// which uses "ActiveDiceBubble". Positions are screen pixels, and the Classic variants
+        /// apply only in the classic mode.
         /// </summary>
         public ScoreBoard()
         {
@@ -441,8 +441,8 @@ namespace CasinoDice.Objects
             Draw(spriteBatch, null);
         }
         /// <summary>
-        /// With no colorChanger, open boxes are tinted yellow in Wild mode and white otherwise. A
-        /// colorChanger's CurrentColor overrides both.
+        /// With no colorChanger, open boxes are tinted yellow in the casino mode and white
+        /// otherwise. A colorChanger's CurrentColor overrides both.
         /// </summary>
         public void Draw(SpriteBatch spriteBatch, ColorChanger colorChanger)
         {
@@ -540,8 +540,9 @@ namespace CasinoDice.Objects
         }
 
         /// <summary>
-        /// Sum of the boxes in use for the current GameMode. Wild adds m_Straight and leaves out
-        /// both bonuses. The classic mode adds both straights, UpperSectionBonus and m_DiceBonus.
+        /// Sum of the boxes in use for the current GameMode. The casino mode adds m_Straight and
+        /// leaves out both bonuses. The classic mode adds both straights, UpperSectionBonus and
+        /// m_DiceBonus.
         /// </summary>
         public int TotalScore
         {
