@@ -19,7 +19,7 @@ namespace CasinoDice.Screens
         Button m_NewGameButton;
         Button m_ResumeGameButton;
         Button m_PlayerStatsButton;
-        Button m_HelpButton;
+        Button m_SettingsButton;
         Button m_OtherGamesButton;
         Button m_ExitButton;
 
@@ -32,9 +32,9 @@ namespace CasinoDice.Screens
 
             InitializeNewGameButton();
             InitializeResumeGameButton();
-            InitializeHighScoresButton();
-            InitializeHelpButton();
-            InitializePurchaseButton();
+            InitializePlayerStatsButton();
+            InitializeSettingsButton();
+            InitializeOtherGamesButton();
             InitializeExitButton();
 
         }
@@ -77,10 +77,7 @@ namespace CasinoDice.Screens
             ScreenManager.Game.Exit();
         }
 
-        /// <summary>
-        /// Despite its name this sets up the Other Games button.
-        /// </summary>
-        void InitializePurchaseButton()
+        void InitializeOtherGamesButton()
         {
             m_OtherGamesButton = new Button(AssetHelper.Get<Texture2D>("EmptyGameButton"),
                 new Vector2(20, 620));
@@ -94,16 +91,16 @@ namespace CasinoDice.Screens
         }
 
         /// <summary>
-        /// Despite its name this sets up the button labelled Settings, which opens OptionsScreen.
+        /// Sets up the button labelled Settings, which opens OptionsScreen.
         /// </summary>
-        void InitializeHelpButton()
+        void InitializeSettingsButton()
         {
-            m_HelpButton = new Button(AssetHelper.Get<Texture2D>("EmptyGameButton"),
+            m_SettingsButton = new Button(AssetHelper.Get<Texture2D>("EmptyGameButton"),
                 new Vector2(20, 540));
-            m_HelpButton.ClickedEvent += new Button.Clicked(m_HelpButton_ClickedEvent);
+            m_SettingsButton.ClickedEvent += new Button.Clicked(m_SettingsButton_ClickedEvent);
         }
 
-        void m_HelpButton_ClickedEvent(Button button, EventArgs e)
+        void m_SettingsButton_ClickedEvent(Button button, EventArgs e)
         {
             ExitScreen();
             ScreenManager.AddScreen(new OptionsScreen(), null);
@@ -112,7 +109,7 @@ namespace CasinoDice.Screens
         /// <summary>
         /// Sets up the button labelled Classic Player Stats, which opens StatsScreen.
         /// </summary>
-        void InitializeHighScoresButton()
+        void InitializePlayerStatsButton()
         {
             m_PlayerStatsButton = new Button(AssetHelper.Get<Texture2D>("EmptyGameButton"),
                 new Vector2(20, 460));
@@ -123,10 +120,6 @@ namespace CasinoDice.Screens
         {
             ExitScreen();
             ScreenManager.AddScreen(new StatsScreen(), null);
-        }
-
-        void m_SettingsButton_ClickedEvent(Button button, EventArgs e)
-        {
         }
 
         void InitializeNewGameButton()
@@ -147,7 +140,7 @@ namespace CasinoDice.Screens
             m_NewGameButton.HandleInput(input);
             m_ResumeGameButton.HandleInput(input);
             m_PlayerStatsButton.HandleInput(input);
-            m_HelpButton.HandleInput(input);
+            m_SettingsButton.HandleInput(input);
             m_OtherGamesButton.HandleInput(input);
             m_ExitButton.HandleInput(input);
             // Back on the main menu quits the game.
@@ -170,7 +163,7 @@ namespace CasinoDice.Screens
             m_NewGameButton.Update(gameTime);
             m_ResumeGameButton.Update(gameTime);
             m_PlayerStatsButton.Update(gameTime);
-            m_HelpButton.Update(gameTime);
+            m_SettingsButton.Update(gameTime);
             m_OtherGamesButton.Update(gameTime);
             m_ExitButton.Update(gameTime);
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
@@ -200,7 +193,7 @@ namespace CasinoDice.Screens
                 new Vector2(240, 493), Color.Yellow,
                 0, new Vector2(size.X / 2f, size.Y / 2f), 1f, SpriteEffects.None, 0);
 
-            m_HelpButton.Draw(spriteBatch);
+            m_SettingsButton.Draw(spriteBatch);
             size = AssetHelper.Get<SpriteFont>("GameMenuFont").MeasureString("Settings");
             spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), "Settings",
                 new Vector2(240, 573), Color.Yellow,
