@@ -14,7 +14,7 @@ using ParticleEngine;
 namespace CasinoDice.Screens
 {
     /// <summary>
-    /// Player-selection screen. It seats up to three players, creates new players from a photo and
+    /// Player-selection screen. It seats up to four players, creates new players from a photo and
     /// a typed name, and starts the game for the chosen mode.
     /// </summary>
     class ChoosePlayerScreen: GameScreen
@@ -47,7 +47,7 @@ namespace CasinoDice.Screens
             this.EnabledGestures = GestureType.Tap;
 
             InitializeAddPlayersButton();
-            InitialzeSelectPlayerButton();
+            InitializeSelectPlayerButton();
             InitializePlayGameButton();
 
             InitializeDiceParticles();
@@ -119,7 +119,7 @@ namespace CasinoDice.Screens
         /// <summary>
         /// Initialize the Select Player Button
         /// </summary>
-        private void InitialzeSelectPlayerButton()
+        private void InitializeSelectPlayerButton()
         {
             m_SelectPlayerButton = new CasinoDice.Helpers.Button(CasinoDice.Helpers.AssetHelper.Get<Texture2D>("EmptyGameButton"), new Vector2(20.0f, 340.0f));
             m_SelectPlayerButton.DisabledTexture = CasinoDice.Helpers.AssetHelper.Get<Texture2D>("DisabledEmptyGameButton");
@@ -188,8 +188,9 @@ namespace CasinoDice.Screens
 
                 m_NewlyAddedPlayer.Name = name;
 
-                // The player takes a seat only while fewer than three are seated. It is saved
-                // either way, so it can be picked later as an existing player.
+                // The player takes a seat only while fewer than four are seated (PlayerCount is the
+                // highest seated index). It is saved either way, so it can be picked later as an
+                // existing player.
                 if (GameState.PlayerManager.PlayerCount < 3)
                     GameState.PlayerManager.AddPlayer(m_NewlyAddedPlayer);
 
@@ -245,7 +246,7 @@ namespace CasinoDice.Screens
         {
             m_PS.Update(gameTime);
 
-            // Once three players are seated, both the add and the select actions are turned off.
+            // Once four players are seated, both the add and the select actions are turned off.
             if (GameState.PlayerManager.PlayerCount >= 3)
             {
                 m_SelectPlayerButton.Enabled = false;
