@@ -15,13 +15,11 @@ namespace CasinoDice
         {
             if (screenType == typeof(ClassicGameplayScreen))
             {
-                GameScreen newGameplayScreen = new ClassicGameplayScreen(true);
-                return newGameplayScreen;
+                return new ClassicGameplayScreen(true);
             }
             if (screenType == typeof(CasinoGameplayScreen))
             {
-                GameScreen newGameplayScreen = new CasinoGameplayScreen(true);
-                return newGameplayScreen;
+                return new CasinoGameplayScreen(true);
             }
             // Any other screen type needs a public parameterless constructor; otherwise the 'as'
             // cast gives null for a type that is not a GameScreen.

@@ -165,8 +165,7 @@ namespace CasinoDice.Screens
                         {
                             ConfirmDeletePopup popup = new ConfirmDeletePopup(m_ExistingPlayerSlotList[i].PlayerProfile);
                             popup.DeletedEvent+=new ConfirmDeletePopup.Deleted(popup_DeletedEvent);
-                            VibrateController vibrateContorller = VibrateController.Default;
-                            vibrateContorller.Start(TimeSpan.FromMilliseconds(100));
+                            VibrateController.Default.Start(TimeSpan.FromMilliseconds(100));
                             this.ScreenManager.AddScreen(popup, null);
 
                             // Only the first slot under the hold opens a delete popup, so one
