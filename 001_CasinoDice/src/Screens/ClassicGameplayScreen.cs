@@ -794,9 +794,9 @@ namespace CasinoDice.Screens
         /// </summary>
         private void RollAway()
         {
-            // The cast compares against 0, which is Roll1 (Roll0 is -1): the roll click has just
-            // advanced the state to it, or a resume after the first roll brings the chip back.
-            if ((int)GameState.CurrentRollState == 0)
+            // The roll click has just advanced the state to Roll1, or a resume after the first
+            // roll brings the chip back.
+            if (GameState.CurrentRollState == RollState.Roll1)
             {
                 m_RedChipRolling = true;
             }
@@ -840,9 +840,8 @@ namespace CasinoDice.Screens
         {
 
             #region Input on dice
-            // The cast compares against 0, so this condition is true for every RollState,
-            // including Roll0.
-            if ((int)GameState.CurrentRollState >= 0)
+            // Dice take input from the first roll on.
+            if (GameState.CurrentRollState >= RollState.Roll1)
             {
                 foreach (Dice dice in GameState.DiceList)
                     dice.HandleInput(input);
