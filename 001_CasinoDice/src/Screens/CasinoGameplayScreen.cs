@@ -833,43 +833,43 @@ namespace CasinoDice.Screens
         /// </summary>
         private void DrawInGameLeaderBoard(SpriteBatch spriteBatch)
         {
-            Dictionary<int,int> m_SortOrder = new Dictionary<int,int>();
+            Dictionary<int,int> sortOrder = new Dictionary<int,int>();
             if(GameState.PlayerManager.GetPlayer(0) != null)
-                m_SortOrder.Add(0, GameState.m_ScoreBoardList[0].TotalScore);
+                sortOrder.Add(0, GameState.m_ScoreBoardList[0].TotalScore);
             else
-                m_SortOrder.Add(0, 0);
+                sortOrder.Add(0, 0);
             if(GameState.PlayerManager.GetPlayer(1) != null)
-                m_SortOrder.Add(1, GameState.m_ScoreBoardList[1].TotalScore);
+                sortOrder.Add(1, GameState.m_ScoreBoardList[1].TotalScore);
             else
-                m_SortOrder.Add(1, 0);
+                sortOrder.Add(1, 0);
             if(GameState.PlayerManager.GetPlayer(2) != null)
-                m_SortOrder.Add(2, GameState.m_ScoreBoardList[2].TotalScore);
+                sortOrder.Add(2, GameState.m_ScoreBoardList[2].TotalScore);
             else
-                m_SortOrder.Add(2, 0);
+                sortOrder.Add(2, 0);
             if(GameState.PlayerManager.GetPlayer(3) != null)
-                m_SortOrder.Add(3, GameState.m_ScoreBoardList[3].TotalScore);
+                sortOrder.Add(3, GameState.m_ScoreBoardList[3].TotalScore);
             else
-                m_SortOrder.Add(3, 0);
-            m_SortOrder = m_SortOrder
+                sortOrder.Add(3, 0);
+            sortOrder = sortOrder
                .OrderBy(key => key.Value)
                .ToDictionary(x => x.Key, x => x.Value);
-            m_SortOrder = m_SortOrder.Reverse().ToDictionary(x => x.Key, x => x.Value);
-            int IndexOf = 0;
-            foreach (int i in m_SortOrder.Keys)
+            sortOrder = sortOrder.Reverse().ToDictionary(x => x.Key, x => x.Value);
+            int rank = 0;
+            foreach (int i in sortOrder.Keys)
             {
                 if (GameState.PlayerManager.GetPlayer(i) != null)
                 {
                     // Rows are 20 px apart, starting at Y 90, for at most four seats.
-                    if (IndexOf == 0)
-                        DrawIngameLeaderboard(spriteBatch, m_SortOrder, IndexOf, i, new Vector2(280, 90));
-                    else if (IndexOf == 1)
-                        DrawIngameLeaderboard(spriteBatch, m_SortOrder, IndexOf, i, new Vector2(280, 110));
-                    else if (IndexOf == 2)
-                        DrawIngameLeaderboard(spriteBatch, m_SortOrder, IndexOf, i, new Vector2(280, 130));
-                    else if (IndexOf == 3)
-                        DrawIngameLeaderboard(spriteBatch, m_SortOrder, IndexOf, i, new Vector2(280, 150));
+                    if (rank == 0)
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, i, new Vector2(280, 90));
+                    else if (rank == 1)
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, i, new Vector2(280, 110));
+                    else if (rank == 2)
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, i, new Vector2(280, 130));
+                    else if (rank == 3)
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, i, new Vector2(280, 150));
                 }
-                IndexOf++;
+                rank++;
             }
         }
 
@@ -877,13 +877,13 @@ namespace CasinoDice.Screens
         /// Names longer than 9 characters are cut to 9 so the score, drawn 150 px to the right,
         /// does not overlap them. Both are drawn at 0.7 scale.
         /// </summary>
-        private static void DrawIngameLeaderboard(SpriteBatch spriteBatch, Dictionary<int, int> m_SortOrder, int index, int key, Vector2 position)
+        private static void DrawInGameLeaderBoardRow(SpriteBatch spriteBatch, Dictionary<int, int> sortOrder, int index, int key, Vector2 position)
         {
             if(GameState.PlayerManager.GetPlayer(key).Name.Length >9)
                 spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), GameState.PlayerManager.GetPlayer(key).Name.Substring(0,9), position, Color.Yellow, 0, Vector2.Zero, 0.7f, SpriteEffects.None, 0);
             else
                 spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), GameState.PlayerManager.GetPlayer(key).Name, position, Color.Yellow, 0, Vector2.Zero, 0.7f, SpriteEffects.None, 0);
-            spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), m_SortOrder[key].ToString(), new Vector2(position.X+150, position.Y), Color.Red, 0, Vector2.Zero, 0.7f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), sortOrder[key].ToString(), new Vector2(position.X+150, position.Y), Color.Red, 0, Vector2.Zero, 0.7f, SpriteEffects.None, 0);
         }
 
 

@@ -1063,77 +1063,77 @@ namespace CasinoDice.Screens
         /// </summary>
         private void DrawInGameLeaderBoard(SpriteBatch spriteBatch)
         {
-            Dictionary<int, int> d = new Dictionary<int, int>();
+            Dictionary<int, int> sortOrder = new Dictionary<int, int>();
 
             if (GameState.PlayerManager.GetPlayer(0) != null)
             {
-                d.Add(0, GameState.m_ScoreBoardList[0].TotalScore);
+                sortOrder.Add(0, GameState.m_ScoreBoardList[0].TotalScore);
             }
             else
             {
-                d.Add(0, 0);
+                sortOrder.Add(0, 0);
             }
 
 
             if (GameState.PlayerManager.GetPlayer(1) != null)
             {
-                d.Add(1, GameState.m_ScoreBoardList[1].TotalScore);
+                sortOrder.Add(1, GameState.m_ScoreBoardList[1].TotalScore);
             }
             else
             {
-                d.Add(1, 0);
+                sortOrder.Add(1, 0);
             }
 
 
             if (GameState.PlayerManager.GetPlayer(2) != null)
             {
-                d.Add(2, GameState.m_ScoreBoardList[2].TotalScore);
+                sortOrder.Add(2, GameState.m_ScoreBoardList[2].TotalScore);
             }
             else
             {
-                d.Add(2, 0);
+                sortOrder.Add(2, 0);
             }
 
 
             if (GameState.PlayerManager.GetPlayer(3) != null)
             {
-                d.Add(3, GameState.m_ScoreBoardList[3].TotalScore);
+                sortOrder.Add(3, GameState.m_ScoreBoardList[3].TotalScore);
             }
             else
             {
-                d.Add(3, 0);
+                sortOrder.Add(3, 0);
             }
 
 
             // The ordering relies on the new dictionary keeping insertion order when enumerated,
             // which the Dictionary type does not promise.
-            d = (from pair in d
-                 orderby pair.Value
-                 select pair).ToDictionary(x => x.Key, x => x.Value);
+            sortOrder = (from pair in sortOrder
+                         orderby pair.Value
+                         select pair).ToDictionary(x => x.Key, x => x.Value);
 
-            d = d.Reverse().ToDictionary(x => x.Key, x => x.Value);
+            sortOrder = sortOrder.Reverse().ToDictionary(x => x.Key, x => x.Value);
 
             int rank = 0;
-            foreach (var item in d.Keys)
+            foreach (var item in sortOrder.Keys)
             {
                 if (GameState.PlayerManager.GetPlayer(item) != null)
                 {
                     // Rows are 20 pixels apart, starting at y = 90 for rank 0.
                     if (rank == 0)
                     {
-                        DrawIngameLeaderboard(spriteBatch, d, rank, item, new Vector2(280, 90));
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, item, new Vector2(280, 90));
                     }
                     else if (rank == 1)
                     {
-                        DrawIngameLeaderboard(spriteBatch, d, rank, item, new Vector2(280, 110));
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, item, new Vector2(280, 110));
                     }
                     else if (rank == 2)
                     {
-                        DrawIngameLeaderboard(spriteBatch, d, rank, item, new Vector2(280, 130));
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, item, new Vector2(280, 130));
                     }
                     else if (rank == 3)
                     {
-                        DrawIngameLeaderboard(spriteBatch, d, rank, item, new Vector2(280, 150));
+                        DrawInGameLeaderBoardRow(spriteBatch, sortOrder, rank, item, new Vector2(280, 150));
                     }
                 }
                 rank++;
@@ -1142,9 +1142,9 @@ namespace CasinoDice.Screens
 
         /// <summary>
         /// Draws one leaderboard row: the name is cut to nine characters, and the score from
-        /// m_SortOrder is drawn 150 pixels to its right in red, both at 0.7 scale.
+        /// sortOrder is drawn 150 pixels to its right in red, both at 0.7 scale.
         /// </summary>
-        private static void DrawIngameLeaderboard(SpriteBatch spriteBatch, Dictionary<int, int> m_SortOrder, int index, int key, Vector2 position)
+        private static void DrawInGameLeaderBoardRow(SpriteBatch spriteBatch, Dictionary<int, int> sortOrder, int index, int key, Vector2 position)
         {
             if (GameState.PlayerManager.GetPlayer(key).Name.Length > 9)
             {
@@ -1154,7 +1154,7 @@ namespace CasinoDice.Screens
             {
                 spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), GameState.PlayerManager.GetPlayer(key).Name, position, Color.Yellow, 0, Vector2.Zero, 0.7f, SpriteEffects.None, 0);
             }
-            spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), m_SortOrder[key].ToString(), new Vector2(position.X + 150, position.Y), Color.Red, 0, Vector2.Zero, 0.7f, SpriteEffects.None, 0);
+            spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), sortOrder[key].ToString(), new Vector2(position.X + 150, position.Y), Color.Red, 0, Vector2.Zero, 0.7f, SpriteEffects.None, 0);
         }
 
         private void DrawCurrentPlayerScore(SpriteBatch spriteBatch)

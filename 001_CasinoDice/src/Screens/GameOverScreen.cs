@@ -150,20 +150,20 @@ namespace CasinoDice.Screens
             sb.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), "Play Again", new Vector2(240, 753), Color.Yellow, 0, new Vector2(size.X / 2, size.Y / 2), 1f, SpriteEffects.None, 0);
 
             //Draws the players ordered by their total scores
-            int g = 0;
+            int rank = 0;
             foreach (int i in m_SortOrder.Keys)
             {
-                // Empty slots draw nothing but still advance g. A gap is only left when an empty
-                // slot ranks above a real player.
+                // Empty slots draw nothing but still advance rank. A gap is only left when an
+                // empty slot ranks above a real player.
                 if (GameState.PlayerManager.GetPlayer(i) != null)
                 {
                     // Each rank takes a 100-pixel row starting at y 300. For example, the third
-                    // entry (g = 2) is drawn at y 500, and its score 50 pixels lower.
-                    sb.Draw(GameState.PlayerManager.GetPlayer(i).Photo, new Vector2(20, g * 100 + 300), Color.White);
-                    sb.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), GameState.PlayerManager.GetPlayer(i).Name, new Vector2(120, g * 100 + 300), Color.Gold);
-                    sb.DrawInt32(AssetHelper.Get<SpriteFont>("GameMenuFont"), m_SortOrder[i], new Vector2(120, g * 100 + 350), Color.Red);
+                    // entry (rank = 2) is drawn at y 500, and its score 50 pixels lower.
+                    sb.Draw(GameState.PlayerManager.GetPlayer(i).Photo, new Vector2(20, rank * 100 + 300), Color.White);
+                    sb.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"), GameState.PlayerManager.GetPlayer(i).Name, new Vector2(120, rank * 100 + 300), Color.Gold);
+                    sb.DrawInt32(AssetHelper.Get<SpriteFont>("GameMenuFont"), m_SortOrder[i], new Vector2(120, rank * 100 + 350), Color.Red);
                 }
-                g++;
+                rank++;
             }
             sb.End();
             base.Draw(gameTime);
