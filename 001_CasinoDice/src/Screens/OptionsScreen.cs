@@ -88,8 +88,7 @@ namespace CasinoDice.Screens
             // choices change only the in-memory GameState.
             CasinoDiceGame.SaveGameSetting();
             this.ExitScreen();
-            GameScreen menuscreen = new MenuScreen();
-            this.ScreenManager.AddScreen(menuscreen, null);
+            this.ScreenManager.AddScreen(new MenuScreen(), null);
         }
 
         public override void Draw(GameTime gameTime)
@@ -135,8 +134,8 @@ namespace CasinoDice.Screens
         {
            // These hit areas must match the positions where Draw places the two colour strips. The
            // pixel lookups below rely on that, so any change to one must be made in both places.
-           Rectangle ddd = new Rectangle(10, 100, colorPickerTexture.Width, colorPickerTexture.Height);
-           Rectangle ddd2 = new Rectangle(10, 300, colorPickerTexture.Width, colorPickerTexture.Height);
+           Rectangle dieColorRectangle = new Rectangle(10, 100, colorPickerTexture.Width, colorPickerTexture.Height);
+           Rectangle heldDieColorRectangle = new Rectangle(10, 300, colorPickerTexture.Width, colorPickerTexture.Height);
 
             foreach (TouchLocation tl in input.TouchState)
             {
@@ -144,7 +143,7 @@ namespace CasinoDice.Screens
                     continue;
 
                 var TouchRect = new Rectangle((int)tl.Position.X, (int)tl.Position.Y, 1, 1);
-                if (TouchRect.Intersects(ddd))
+                if (TouchRect.Intersects(dieColorRectangle))
                 {
                     // Subtracting the strip's draw origin (10,100) turns screen coordinates into
                     // pixel coordinates. A touch at (60,150) reads pixel (50,50) of the colour
@@ -154,7 +153,7 @@ namespace CasinoDice.Screens
                     GameState.GameSettings.DieColor = colorPicker2DColors[(int)selectCoords.X, (int)selectCoords.Y];
                 }
 
-                if (TouchRect.Intersects(ddd2))
+                if (TouchRect.Intersects(heldDieColorRectangle))
                 {
                     // This strip is drawn at (10,300), so that origin is subtracted instead. A
                     // touch at (60,350) reads the same pixel (50,50) as the upper strip.
@@ -169,8 +168,7 @@ namespace CasinoDice.Screens
             if (input.IsPauseGame(null))
             {
                 this.ExitScreen();
-                GameScreen menuscreen = new MenuScreen();
-                this.ScreenManager.AddScreen(menuscreen, null);
+                this.ScreenManager.AddScreen(new MenuScreen(), null);
             }
 
             saveSettingsButton.HandleInput(input);
