@@ -23,7 +23,7 @@ namespace CasinoDice.Screens
         /// Left edge of each player's 480-wide panel, parallel to playerProfileList by index; the
         /// panel at X == 0 is the one on screen.
         /// </summary>
-        List<Vector2> PSBGPositionList;
+        List<Vector2> PanelPositionList;
         /// <summary>
         /// Index of the panel the slide animation settles on; kept within 0..Count-1 by the click
         /// handlers.
@@ -47,7 +47,7 @@ namespace CasinoDice.Screens
         public override void Activate(bool instancePreserved)
         {
             playerProfileList = new List<PlayerProfile>();
-            PSBGPositionList = new List<Vector2>();
+            PanelPositionList = new List<Vector2>();
             
             // LoadPlayers runs once per player and each call replaces the list, so the final list
             // comes from the last call; with zero players it never runs and the list stays empty.
@@ -56,7 +56,7 @@ namespace CasinoDice.Screens
                 playerProfileList = GameState.PlayerManager.LoadPlayers();
                 // Panels are laid side by side one screen width apart: for three players the X
                 // values are 0, 480 and 960.
-                PSBGPositionList.Add(new Vector2(480 * i, 0));
+                PanelPositionList.Add(new Vector2(480 * i, 0));
             }
             InitializeButtons();
             
@@ -156,21 +156,21 @@ namespace CasinoDice.Screens
                 // Positions start at multiples of 480 and change by 10, so they stay multiples of
                 // 10 and the == 0 test below is always reached; any other step size that does not
                 // divide 480 would never stop.
-                if (PSBGPositionList[currentIndex].X < 0)
+                if (PanelPositionList[currentIndex].X < 0)
                 {
-                    for (int i = 0; i < PSBGPositionList.Count; i++)
+                    for (int i = 0; i < PanelPositionList.Count; i++)
                     {
-                        PSBGPositionList[i] = new Vector2((PSBGPositionList[i].X + 10), 0);
+                        PanelPositionList[i] = new Vector2((PanelPositionList[i].X + 10), 0);
                     }
                 }
                 else
                 {
-                    for (int i = 0; i < PSBGPositionList.Count; i++)
+                    for (int i = 0; i < PanelPositionList.Count; i++)
                     {
-                        PSBGPositionList[i] = new Vector2((PSBGPositionList[i].X - 10), 0);
+                        PanelPositionList[i] = new Vector2((PanelPositionList[i].X - 10), 0);
                     }
                 }
-                if (PSBGPositionList[currentIndex].X == 0)
+                if (PanelPositionList[currentIndex].X == 0)
                 {
                     MovingPrevious = false;
                 }
@@ -184,21 +184,21 @@ namespace CasinoDice.Screens
         {
             if (MovingNext)
             {
-                if (PSBGPositionList[currentIndex].X < 0)
+                if (PanelPositionList[currentIndex].X < 0)
                 {
-                    for (int i = 0; i < PSBGPositionList.Count; i++)
+                    for (int i = 0; i < PanelPositionList.Count; i++)
                     {
-                        PSBGPositionList[i] = new Vector2((PSBGPositionList[i].X + 10), 0);
+                        PanelPositionList[i] = new Vector2((PanelPositionList[i].X + 10), 0);
                     }
                 }
                 else
                 {
-                    for (int i = 0; i < PSBGPositionList.Count; i++)
+                    for (int i = 0; i < PanelPositionList.Count; i++)
                     {
-                        PSBGPositionList[i] = new Vector2((PSBGPositionList[i].X - 10), 0);
+                        PanelPositionList[i] = new Vector2((PanelPositionList[i].X - 10), 0);
                     }
                 }
-                if (PSBGPositionList[currentIndex].X == 0)
+                if (PanelPositionList[currentIndex].X == 0)
                 {
                     MovingNext = false;
                 }
@@ -216,7 +216,7 @@ namespace CasinoDice.Screens
             {
                 spriteBatch.Draw(AssetHelper.Get<Texture2D>("HSBG"),
                     new Rectangle(
-                        (int)PSBGPositionList[i].X,
+                        (int)PanelPositionList[i].X,
                         -20,
                         480,
                         820),
@@ -227,98 +227,98 @@ namespace CasinoDice.Screens
                 {
 
                     spriteBatch.Draw(playerProfileList[i].Photo,
-                        new Vector2(PSBGPositionList[i].X + 20, 90),
+                        new Vector2(PanelPositionList[i].X + 20, 90),
                         Color.White);
                     // Name and grand total sit at X +110; the per-category totals are in two
                     // columns at X +160 and X +370 from the panel's edge.
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].Name,
-                        new Vector2(PSBGPositionList[i].X + 110, 100),
+                        new Vector2(PanelPositionList[i].X + 110, 100),
                         Color.White);
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         PlayerManager.GetTotalStatsScore(playerProfileList[i].PlayerStats),
-                        new Vector2(PSBGPositionList[i].X + 110, 130),
+                        new Vector2(PanelPositionList[i].X + 110, 130),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalOneScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 200),
+                        new Vector2(PanelPositionList[i].X + 160, 200),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalThreeScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 260),
+                        new Vector2(PanelPositionList[i].X + 160, 260),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalFiveScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 315),
+                        new Vector2(PanelPositionList[i].X + 160, 315),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalTOKScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 370),
+                        new Vector2(PanelPositionList[i].X + 160, 370),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalFHScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 430),
+                        new Vector2(PanelPositionList[i].X + 160, 430),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalLRGSTRScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 490),
+                        new Vector2(PanelPositionList[i].X + 160, 490),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalDiceScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 545),
+                        new Vector2(PanelPositionList[i].X + 160, 545),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalUpperBonusScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 160, 605),
+                        new Vector2(PanelPositionList[i].X + 160, 605),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalTwoScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 200),
+                        new Vector2(PanelPositionList[i].X + 370, 200),
                         Color.White);
 
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalFourScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 260),
+                        new Vector2(PanelPositionList[i].X + 370, 260),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalSixScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 315),
+                        new Vector2(PanelPositionList[i].X + 370, 315),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalFOKScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 370),
+                        new Vector2(PanelPositionList[i].X + 370, 370),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalSMLSTRScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 430),
+                        new Vector2(PanelPositionList[i].X + 370, 430),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalChanceScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 490),
+                        new Vector2(PanelPositionList[i].X + 370, 490),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.TotalDiceBonusScore.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 540),
+                        new Vector2(PanelPositionList[i].X + 370, 540),
                         Color.White);
 
                     spriteBatch.DrawString(AssetHelper.Get<SpriteFont>("GameMenuFont"),
                         playerProfileList[i].PlayerStats.GamesPlayed.ToString(),
-                        new Vector2(PSBGPositionList[i].X + 370, 605),
+                        new Vector2(PanelPositionList[i].X + 370, 605),
                         Color.White);
                 }
             }
