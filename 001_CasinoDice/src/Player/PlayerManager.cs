@@ -301,16 +301,16 @@ namespace CasinoDice.Player
             {
                 // Same load rules as LoadPlayer, applied to every "Player" file found. The
                 // profiles are returned but not added to the current game.
-                string[] filesStats = isolatedStorage.GetFileNames("Player*");
+                string[] fileNames = isolatedStorage.GetFileNames("Player*");
 
-                if (filesStats.Length > 0)
+                if (fileNames.Length > 0)
                 {
-                    for (int i = 0; i < filesStats.Length; i++)
+                    for (int i = 0; i < fileNames.Length; i++)
                     {
-                        if (filesStats[i].StartsWith("Player"))
+                        if (fileNames[i].StartsWith("Player"))
                         {
                             PlayerProfile newPlayerProfile = new PlayerProfile();
-                            using (var stream = new IsolatedStorageFileStream(filesStats[i], FileMode.Open, isolatedStorage))
+                            using (var stream = new IsolatedStorageFileStream(fileNames[i], FileMode.Open, isolatedStorage))
                             {
                                 XmlSerializer serializer = new XmlSerializer(typeof(PlayerProfileSerializable));
                                 PlayerProfileSerializable serializablePlayerProfile = (PlayerProfileSerializable)serializer.Deserialize(stream);
