@@ -177,10 +177,10 @@ namespace ParticleEngine
             float angle = minimumAngle + (float)randomizer.NextDouble() * (maximumAngle - minimumAngle);
 
             // Speed is a random fraction of the length of Velocity. (4, 4) gives 0 to about 5.66.
-            float velocity = (float)(this.velocity.Length() * randomizer.NextDouble());
+            float speed = (float)(velocity.Length() * randomizer.NextDouble());
 
             
-            particle.Velocity = new Vector2((float)Math.Cos(angle) * velocity, (float)Math.Sin(angle) * velocity);
+            particle.Velocity = new Vector2((float)Math.Cos(angle) * speed, (float)Math.Sin(angle) * speed);
 
             // Gravity becomes a constant acceleration for the particle's whole life.
             particle.Acceleration = new Vector2(gravity.X, gravity.Y);

@@ -306,7 +306,7 @@ namespace ParticleEngine
             if (birthRate > 500)
                 birthRate = 500;
 
-            releaseRate = (float)1 / birthRate;
+            releaseRate = 1f / birthRate;
             
             // The lists are created here, so Initialize must run before Update or Draw.
             particles = new List<Particle>();
