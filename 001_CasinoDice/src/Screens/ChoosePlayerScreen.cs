@@ -215,14 +215,14 @@ namespace CasinoDice.Screens
             {
                 // The tap point becomes a 10x10 box, which gives a small margin when testing it
                 // against slot rectangles.
-                Rectangle mouse = new Rectangle((int)gesture.Position.X, (int)gesture.Position.Y, 10, 10);
+                Rectangle TouchRectangle = new Rectangle((int)gesture.Position.X, (int)gesture.Position.Y, 10, 10);
 
                 if (gesture.GestureType == GestureType.Tap)
                 {
                     // Empty slots are skipped. The break means one tap removes at most one player.
                     for (int i = 0; i <= GameState.PlayerManager.PlayerSlotList.Count - 1; i++)
                     {
-                        if (GameState.PlayerManager.PlayerSlotList[i].PlayerProfile != null && mouse.Intersects(GameState.PlayerManager.PlayerSlotList[i].Rectangle))
+                        if (GameState.PlayerManager.PlayerSlotList[i].PlayerProfile != null && TouchRectangle.Intersects(GameState.PlayerManager.PlayerSlotList[i].Rectangle))
                         {
                             GameState.PlayerManager.RemovePlayer(GameState.PlayerManager.PlayerSlotList[i].PlayerProfile.ID);
 
