@@ -817,7 +817,7 @@ namespace CasinoDice.Screens
             }
             GameState.m_ScoreBoardList[GameState.CurrentPlayer].Draw(spriteBatch);
             m_RollButton.Draw(spriteBatch);
-            DrawCurrentPlayerButton(spriteBatch);
+            DrawRollChips(spriteBatch);
             DrawCurrentPlayerScore(spriteBatch);
             DrawInGameLeaderBoard(spriteBatch);
             spriteBatch.End();
@@ -924,7 +924,7 @@ namespace CasinoDice.Screens
         /// Drawn green, blue, red, so the red chip lies on top. The origin is the texture centre,
         /// so rotation spins each chip in place at 0.8 scale.
         /// </summary>
-        private void DrawCurrentPlayerButton(SpriteBatch spriteBatch)
+        private void DrawRollChips(SpriteBatch spriteBatch)
         {
             spriteBatch.Draw(m_RollButtonGreenChip, m_GreenChipPosition, null, Color.White, m_GreenChipRotation, new Vector2(m_RollButtonGreenChip.Width / 2, m_RollButtonGreenChip.Height / 2), 0.8f, SpriteEffects.None, 0);
             spriteBatch.Draw(m_RollButtonBlueChip, m_BlueChipPosition, null, Color.White, m_BlueChipRotation, new Vector2(m_RollButtonBlueChip.Width / 2, m_RollButtonBlueChip.Height / 2), 0.8f, SpriteEffects.None, 0);

@@ -1037,8 +1037,8 @@ namespace CasinoDice.Screens
             m_RollButton.Draw(spriteBatch);
             #endregion
 
-            #region Draw Current Player buttons
-            DrawCurrentPlayerButton(spriteBatch);
+            #region Draw roll chips
+            DrawRollChips(spriteBatch);
             #endregion
 
             #region Draw Current Player Score
@@ -1231,7 +1231,7 @@ namespace CasinoDice.Screens
             #endregion
         }
 
-        private void DrawCurrentPlayerButton(SpriteBatch spriteBatch)
+        private void DrawRollChips(SpriteBatch spriteBatch)
         {
             spriteBatch.Draw(m_RollButtonGreenChip, m_GreenChipPosition, null, Color.White, m_GreenChipRotation, new Vector2(m_RollButtonGreenChip.Width / 2, m_RollButtonGreenChip.Height / 2), 0.8f, SpriteEffects.None, 0);
             spriteBatch.Draw(m_RollButtonBlueChip, m_BlueChipPosition, null, Color.White, m_BlueChipRotation, new Vector2(m_RollButtonBlueChip.Width / 2, m_RollButtonBlueChip.Height / 2), 0.8f, SpriteEffects.None, 0);
